@@ -37,7 +37,7 @@ public static class Host
 		}
 		Scenes.Prefabs ();
 		Application.LoadLevel ("Splash");
-		SceneManager.Step ();
+		Frame ();
 	}
 
 	static void Quit ()
@@ -99,15 +99,20 @@ public static class Host
 		return false;
 	}
 
-	// A frame; a finger that is down stays down, still, until released.
+	// A frame; a finger that is down stays down, still, until released. A scene just loaded gets its
+	// first frame too, as it would before anyone sees it.
 	static void Frame (Action events = null)
 	{
-		SceneManager.Step (events);
+		bool loaded = SceneManager.Step (events);
 		Input.mouseButtonsDown.Clear ();
 		Input.keysDown.Clear ();
 		if (fingerDown)
 		{
 			Input.touches [0] = new Touch { position = Input.touches [0].position, phase = TouchPhase.Stationary };
+		}
+		if (loaded)
+		{
+			Frame ();
 		}
 	}
 
@@ -174,6 +179,9 @@ public static class Host
 		});
 	}
 
+	// A colour unless it is plain white.
+	static string Colour (Color c) => c.r == 1 && c.g == 1 && c.b == 1 && c.a == 1 ? string.Empty : " " + c;
+
 	// Each active object with what it shows.
 	static void Show ()
 	{
@@ -192,17 +200,17 @@ public static class Host
 						parts.Add ("at " + g.transform.position);
 						break;
 					case Text text when text.enabled && !g.GetComponentInParent<Button> ():
-						parts.Add ("\"" + text.text + "\" " + text.color);
+						parts.Add ("\"" + text.text + "\"" + Colour (text.color));
 						break;
 					case Image image when image.enabled && !g.GetComponent<Button> () && !g.GetComponent<StarCounter> ():
-						parts.Add ("image " + image.color + (image.sprite ? " " + image.sprite.name : string.Empty));
+						parts.Add ("image" + Colour (image.color) + (image.sprite ? " " + image.sprite.name : string.Empty));
 						break;
 					case SpriteRenderer sprite when sprite.enabled:
-						parts.Add ("sprite " + sprite.color);
+						parts.Add ("sprite" + Colour (sprite.color));
 						break;
 					case Button button:
 						Text label = button.GetComponentInChildren<Text> ();
-						parts.Add ("button \"" + label?.text + "\" " + label?.color + (button.image.enabled ? " on " + button.image.color : string.Empty)
+						parts.Add ("button \"" + label?.text + "\"" + Colour (label.color) + (button.image.enabled ? Colour (button.image.color) : " no image")
 							+ (button.enabled ? string.Empty : " disabled") + (button.interactable ? string.Empty : " not interactable " + button.colors.disabledColor));
 						break;
 					case InputField field:
