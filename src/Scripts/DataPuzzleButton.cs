@@ -10,6 +10,7 @@ public class DataPuzzleButton : MonoBehaviour {
     void Start() {
         Button button = GetComponent<Button>();
         button.onClick.AddListener(() => { SelectPuzzle(); });
+        ColorPalette();
     }
 
     void Update() {

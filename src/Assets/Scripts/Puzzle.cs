@@ -15,6 +15,7 @@ public class Puzzle {
 	}
 	
 	public Puzzle (Puzzle original) {
+		this.puzzleID = original.puzzleID;
 		this.nodeList = original.nodeList;
 		this.firstSolution = original.firstSolution;
 		this.solutionTarget = original.solutionTarget;

@@ -1062,6 +1062,7 @@ public class PuzzleManager : MonoBehaviour {
 			//sets the complete state to true.
 			b_complete = true;
 			gameOverCanvas.enabled = true;
+			GameObject.Find ("SFXManager").GetComponent<SFXManager> ().PlayComplete ();
 
 			UnlockCheck ();
 		}

@@ -270,6 +270,7 @@ public class EditorManager : MonoBehaviour {
 	}
 
 	public void NewPuzzle() {
+		currentPuzzle = new Puzzle ();
 		CreatePower (-8, 0);
 		puzzleNumber.text = (manager.PuzzleCount() + 1).ToString ();
 		targetNumber.text = "1";
@@ -351,10 +352,8 @@ public class EditorManager : MonoBehaviour {
 			newNumber = 1;
 		}
 		Debug.Log ("Current before: " + currentPuzzle.GetTargetCount());
-		Debug.Log ("Manager before: " + manager.LoadPuzzle (manager.GetEditorIndex()).GetTargetCount());
 		currentPuzzle.SetTargetCount (newNumber);
 		Debug.Log ("Current after: " + currentPuzzle.GetTargetCount());
-		Debug.Log ("Manager after: " + manager.LoadPuzzle (manager.GetEditorIndex()).GetTargetCount());
 		targetNumber.text = currentPuzzle.GetTargetCount().ToString ();
 	}
 }
