@@ -128,10 +128,10 @@ public static class Host
 
 	static IEnumerable<T> Named<T> (string name) where T : Component
 	{
-		return UnityEngine.Object.FindObjectsOfType<T> ().Where (c => c.name == name || c.name == name + "(Clone)");
+		return UnityEngine.Object.FindObjectsOfType<T> ().Where (c => c.name == name || c.name == name + "(Clone)").OrderBy (c => Hidden (c.gameObject));
 	}
 
-	// The N-th active Button named NAME (or NAME with a trailing number), if it can be clicked.
+	// The N-th active Button named NAME (or NAME with a trailing number), shown ones first, if it can be clicked.
 	static void Click (string name)
 	{
 		List<Button> buttons = Named<Button> (name).ToList ();
@@ -165,7 +165,7 @@ public static class Host
 	// Sets an input field's text and ends the edit with Return.
 	static void Type (string name, string text)
 	{
-		InputField field = Named<InputField> (name).FirstOrDefault (f => !Hidden (f.gameObject));
+		InputField field = Named<InputField> (name).FirstOrDefault ();
 		if (field == null)
 		{
 			Console.WriteLine ("type: no active field " + name);

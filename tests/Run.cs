@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -57,4 +58,15 @@ public abstract class Run : IDisposable
 	}
 
 	protected string Show () => Printed ("show");
+
+	protected static T[] All<T> () where T : Object => Object.FindObjectsOfType<T> ();
+
+	// A finger dragged from one point to another, then time for the line to form.
+	protected static string[] Drag (float x1, float y1, float x2, float y2)
+	{
+		return new [] { $"touch {x1} {y1}", $"drag {x2} {y2}", $"release {x2} {y2}", "frames 30" };
+	}
+
+	// Taps the power node at x y and lets the power spread.
+	protected static string[] Power (float x, float y) => new [] { $"touch {x} {y}", $"release {x} {y}", "frames 150" };
 }
