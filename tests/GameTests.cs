@@ -42,24 +42,33 @@ public class GameTests : Run
 		Assert.Contains ("PuzzleNumber: \"2\"", shown);
 		Assert.Contains ("L2_Number: \"the number is how many links a node needs\"", shown);
 		Assert.DoesNotContain ("L1_", shown);
+		Do (Drag (-1, 0, 2, 2));
+		Do (Drag (-1, 0, 2, -2));
+		Do (Drag (2, 2, 2, -2));
+		Assert.DoesNotContain ("L2_", Show ());
 		Do ("key Escape", "click Button 3", "click Play");
 		Assert.DoesNotContain ("L2_", Show ());
+	}
+
+	// The state of the line aimed from one node to a point, before the finger lifts.
+	string Aim (float x1, float y1, float x2, float y2)
+	{
+		Do ($"touch {x1} {y1}", $"drag {x2} {y2}");
+		string state = All<Line> ().Select (l => l.GetState ()).Single (s => s == "Blocked" || s == "Active");
+		Do ($"release {x2} {y2}", "frames 30");
+		return state;
 	}
 
 	[Fact]
 	public void LinesOntoPowerFullOrLinkedNodesAreBlockedAndLinesStopAtANodeInTheWay ()
 	{
-		Play (2);
-		Do (Drag (-1, 0, -4, 0));
-		Assert.Equal (2, LinksLeft (-1, 0));
-		Do (Drag (-1, 0, 2, 2));
-		Do (Drag (-1, 0, 2, 2));
-		Assert.Equal (1, LinksLeft (-1, 0));
-		Assert.Equal (1, LinksLeft (2, 2));
-		Do (Drag (-1, 0, 2, -2));
-		Do (Drag (2, 2, -1, 0));
-		Assert.Equal (1, LinksLeft (2, 2));
-		Assert.Equal (0, LinksLeft (-1, 0));
+		Play (3);
+		Do (Drag (-3, 0, 0, 2));
+		Assert.Equal ("Blocked", Aim (-3, 0, 0, 2));
+		Assert.Equal ("Blocked", Aim (0, 2, -6, 0));
+		Do (Drag (-3, 0, 0, -2));
+		Assert.Equal ("Blocked", Aim (3, 0, -3, 0));
+		Assert.Equal (new [] { 0, 1, 1, 2 }, new [] { LinksLeft (-3, 0), LinksLeft (0, 2), LinksLeft (0, -2), LinksLeft (3, 0) });
 
 		Play (1);
 		Do (Drag (3, 0, -3, 0));

@@ -43,7 +43,9 @@ public class LevelSelectTests : Run
 		Start ();
 		Solve (0);
 		Do ("click Play", "click Button 6", "click UnlockAll");
-		Assert.Contains ("Play: button", Show ());
+		string shown = Show ();
+		Assert.Contains ("Play: button", shown);
+		Assert.Contains ("Button 6: button \"6\" RGBA(0.35, 0.35, 0.40, 1.00)", shown);
 		Do ("click UnlockAll");
 		Assert.Equal (0, LevelSelect.GetSelection ());
 		Do ("click Button 6");
