@@ -66,6 +66,8 @@ public class EditorRuleTests : Run
 		Do ("mouse 1 -4 0", "frames 1");
 		Assert.Equal (new [] { 0, 1, 1 }, Enumerable.Range (0, 3).Select (Editor.CountConnections));
 		Assert.Equal ("EditorLine 1-->2", All<EditorLine> ().Single ().name);
+		Printed ("mouse 0 -8 0", "mouse 2 0 0", "click Save");
+		Assert.Equal (new [] { "1", "0 2", "1" }, Manager.LoadPuzzle (7).firstSolution.GetSolution ().Select (l => string.Join (" ", l)));
 	}
 
 	[Fact]

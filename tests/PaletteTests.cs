@@ -14,10 +14,10 @@ public class PaletteTests : Run
 		Assert.Contains ("Star 1: image RGBA(0.35, 0.35, 0.40, 1.00)", shown);
 		shown = Printed ("click Play", "show");
 		Assert.Contains ("Main Camera: background RGBA(0.10, 0.20, 0.30, 1.00)", shown);
-		Assert.Contains ("Dot: sprite RGBA(0.35, 0.35, 0.40, 1.00)", shown);
+		Assert.Contains ("  Dot: sprite RGBA(0.35, 0.35, 0.40, 1.00)", shown);
 		Do (Drag (0, 0, 3, 0));
 		Do (Power (-3, 0));
-		Assert.Contains ("Dot: sprite RGBA(0.20, 0.70, 0.45, 1.00)", Show ());
+		Assert.Contains ("  Dot: sprite RGBA(0.20, 0.70, 0.45, 1.00)", Show ());
 		Assert.Contains ("Button 1: button \"1\" RGBA(0.10, 0.20, 0.30, 1.00) RGBA(0.20, 0.70, 0.45, 1.00)", Printed ("click Exit", "show"));
 	}
 }
