@@ -60,12 +60,12 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Return, Escape, KeypadEnter
+		Return, Escape, KeypadEnter
 	}
 
 	public enum TouchPhase
 	{
-		Began, Moved, Stationary, Ended, Canceled
+		Began, Moved, Stationary, Ended
 	}
 
 	public struct Touch

@@ -19,13 +19,8 @@ namespace UnityEngine
 		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
 		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2 (a.x - b.x, a.y - b.y);
 		public static Vector2 operator * (Vector2 a, float f) => new Vector2 (a.x * f, a.y * f);
-		public static bool operator == (Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-		public static bool operator != (Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
 		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0);
-		public override bool Equals (object o) => o is Vector2 v && v == this;
-		public override int GetHashCode () => x.GetHashCode () ^ y.GetHashCode ();
-		public override string ToString () => $"({x:0.##}, {y:0.##})";
 	}
 
 	public struct Vector3
@@ -45,13 +40,11 @@ namespace UnityEngine
 
 		public static Vector3 zero => new Vector3 (0, 0, 0);
 		public static Vector3 one => new Vector3 (1, 1, 1);
-		public static Vector3 up => new Vector3 (0, 1, 0);
 		public static Vector3 forward => new Vector3 (0, 0, 1);
 		public float sqrMagnitude => x * x + y * y + z * z;
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator - (Vector3 a) => new Vector3 (-a.x, -a.y, -a.z);
 		public static Vector3 operator * (Vector3 a, float f) => new Vector3 (a.x * f, a.y * f, a.z * f);
 		public static Vector3 operator * (float f, Vector3 a) => a * f;
 		public static Vector3 operator / (Vector3 a, float f) => new Vector3 (a.x / f, a.y / f, a.z / f);

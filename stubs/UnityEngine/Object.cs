@@ -293,11 +293,7 @@ namespace UnityEngine
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform> ();
 
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent (value); }
-		}
+		public Transform parent => parentTransform;
 
 		public Transform root => parentTransform == null ? this : parentTransform.root;
 
