@@ -295,7 +295,7 @@ namespace UnityEngine
 
 		public Transform parent => parentTransform;
 
-		public Transform root => parentTransform == null ? this : parentTransform.root;
+		internal Transform root => parentTransform == null ? this : parentTransform.root;
 
 		public Vector3 position
 		{

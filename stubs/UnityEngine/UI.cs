@@ -36,9 +36,9 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : Behaviour
 	{
 		public static EventSystem current { get; } = new EventSystem ();
-		public GameObject currentSelectedGameObject { get; private set; }
+		GameObject selected;
 
-		public void SetSelectedGameObject (GameObject selected) => currentSelectedGameObject = selected;
+		public void SetSelectedGameObject (GameObject selected) => this.selected = selected;
 	}
 }
 
