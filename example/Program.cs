@@ -91,6 +91,9 @@ public static class Host
 			case "type" when words.Length >= 2:
 				Type (words [1], string.Join (" ", words.Skip (2)));
 				return true;
+			case "scroll" when words.Length == 3:
+				Scroll (words [1], Number (words [2]));
+				return true;
 			case "show":
 				Show ();
 				return true;
@@ -179,6 +182,18 @@ public static class Host
 		});
 	}
 
+	// Drags an active scrollbar to a value from 0 to 1.
+	static void Scroll (string name, float value)
+	{
+		Scrollbar bar = Named<Scrollbar> (name).FirstOrDefault ();
+		if (bar == null)
+		{
+			Console.WriteLine ("scroll: no active scrollbar " + name);
+			return;
+		}
+		Frame (() => bar.value = Math.Clamp (value, 0, 1));
+	}
+
 	// A colour unless it is plain white.
 	static string Colour (Color c) => c.r == 1 && c.g == 1 && c.b == 1 && c.a == 1 ? string.Empty : " " + c;
 
@@ -211,7 +226,11 @@ public static class Host
 					case Button button:
 						Text label = button.GetComponentInChildren<Text> ();
 						parts.Add ("button \"" + label?.text + "\"" + Colour (label.color) + (button.image.enabled ? Colour (button.image.color) : " no image")
-							+ (button.enabled ? string.Empty : " disabled") + (button.interactable ? string.Empty : " not interactable " + button.colors.disabledColor));
+							+ (button.enabled ? string.Empty : " disabled") + (button.interactable ? string.Empty : " not interactable " + button.colors.disabledColor)
+							+ (g.transform.position != Vector3.zero ? " at " + g.transform.position : string.Empty));
+						break;
+					case Scrollbar bar:
+						parts.Add ("scrollbar " + bar.value.ToString (CultureInfo.InvariantCulture));
 						break;
 					case InputField field:
 						parts.Add ("field \"" + field.text + "\"" + (field.interactable ? string.Empty : " not interactable"));

@@ -52,11 +52,10 @@ public class LevelSelectTests : Run
 		Assert.DoesNotContain ("Play: button", Show ());
 		Assert.Contains ("Loaded scene 2 LevelSelect", Printed ("click WipeAll"));
 		Assert.Equal (0, Manager.GetTotalSolutionCount ());
-		Transform holder = GameObject.Find ("ButtonHolder").transform;
-		Do ("click ScrollUp");
-		Assert.Equal (-120, holder.position.y);
-		Do ("click ScrollDown");
-		Assert.Equal (-120, holder.position.y);
+		Assert.Contains ("Button 1: button \"1\" RGBA(0.35, 0.35, 0.40, 1.00) RGBA(0.35, 0.35, 0.40, 1.00) at (20, -140)", Printed ("click ScrollUp", "show"));
+		shown = Printed ("scroll Scrollbar 1", "click ScrollUp", "click ScrollDown", "show");
+		Assert.Contains ("Button 1: button \"1\" RGBA(0.35, 0.35, 0.40, 1.00) RGBA(0.35, 0.35, 0.40, 1.00) at (20, -20)", shown);
+		Assert.Contains ("Scrollbar: scrollbar 1", shown);
 	}
 
 	[Fact]
