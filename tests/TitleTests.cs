@@ -74,7 +74,10 @@ public class TitleTests : Run
 		Assert.Contains ("Audio: AudioManager stops", off);
 		Assert.DoesNotContain ("plays", off);
 		Assert.Equal (0, PlayerPrefs.GetInt ("PlaySound"));
-		string on = Printed ("click Back", "click Sound", "click Credits");
+		int from = Output.Length;
+		Start ();
+		Assert.DoesNotContain ("AudioManager plays", Output.Substring (from));
+		string on = Printed ("click Sound", "click Credits");
 		Assert.Contains ("Audio: SFXManager plays click", on);
 		Assert.Contains ("Audio: AudioManager plays music", on);
 	}

@@ -11,7 +11,7 @@ public class AudioManager : MonoBehaviour {
     }
 
     void Start() {
-        PlayerPrefs.SetInt("PlaySound", 1);
+        PlayerPrefs.SetInt("PlaySound", PlayerPrefs.GetInt("PlaySound", 1));
         PlayerPrefs.Save();
         
         if (PlayerPrefs.HasKey("PlaySound")) {

@@ -106,7 +106,7 @@ namespace UnityEngine
 		}
 
 		public static void SetInt (string key, int value) => Values () [key] = value;
-		public static int GetInt (string key) => Values ().TryGetValue (key, out int value) ? value : 0;
+		public static int GetInt (string key, int defaultValue = 0) => Values ().TryGetValue (key, out int value) ? value : defaultValue;
 		public static bool HasKey (string key) => Values ().ContainsKey (key);
 		public static void Save () => File.WriteAllLines (Path.Combine (Application.persistentDataPath, "PlayerPrefs.txt"), Values ().Select (p => p.Key + "=" + p.Value));
 	}
