@@ -225,7 +225,7 @@ public static class Host
 						break;
 					case Button button:
 						Text label = button.GetComponentInChildren<Text> ();
-						parts.Add ("button \"" + label?.text + "\"" + (label ? Colour (label.color) : string.Empty) + (button.image.enabled ? Colour (button.image.color) : " no image")
+						parts.Add ("button \"" + label?.text + "\"" + (label ? Colour (label.color) : string.Empty) + (button.image && button.image.enabled ? Colour (button.image.color) : " no image")
 							+ (button.enabled ? string.Empty : " disabled") + (button.interactable ? string.Empty : " not interactable " + button.colors.disabledColor)
 							+ (g.transform.position != Vector3.zero ? " at " + g.transform.position : string.Empty));
 						break;
