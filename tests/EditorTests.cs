@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Jobs 12 and 13: the puzzle editor and its node control.
+// The puzzle editor and its node control.
 public class EditorTests : Run
 {
 	[Fact]

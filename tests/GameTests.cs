@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 and 10: playing a puzzle, and the rules of links, power and solutions.
+// Playing a puzzle, and the rules of links, power and solutions.
 public class GameTests : Run
 {
 	void Play (int puzzle)

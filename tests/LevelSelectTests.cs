@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 and 8: the level select, and the unlock and starting selection rules.
+// The level select, and the unlock and starting selection rules.
 public class LevelSelectTests : Run
 {
 	static LevelSelectManager LevelSelect => GameObject.Find ("LevelSelectManager").GetComponent<LevelSelectManager> ();

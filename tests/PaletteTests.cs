@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15: the palette paints the camera at each scene load, nodes, buttons and stars.
+// The palette paints the camera at each scene load, nodes, buttons and stars.
 public class PaletteTests : Run
 {
 	[Fact]

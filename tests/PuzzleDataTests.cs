@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// Job 11: the puzzle list, and its move, delete and lock rules.
+// The puzzle list, and its move, delete and lock rules.
 public class PuzzleDataTests : Run
 {
 	static List<string> IDs () => Enumerable.Range (0, Manager.PuzzleCount ()).Select (i => Manager.LoadPuzzle (i).GetID ()).ToList ();

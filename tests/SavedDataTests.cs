@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job 14: saved data, and the solution rules it rests on.
+// Saved data, and the solution rules it rests on.
 public class SavedDataTests : Run
 {
 	static List<string> IDs (string file) => PuzzleList.Load (file).Puzzles.Select (p => p.GetID ()).ToList ();

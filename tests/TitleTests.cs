@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6: the splash and the title screen.
+// The splash and the title screen.
 public class TitleTests : Run
 {
 	[Fact]
