@@ -40,7 +40,7 @@ public class Circle : MonoBehaviour {
             for (int i = 0; i <= i_circleSegments; i++) {
                 f_circleRadius = f_circleRadiusMin + circleIndex * f_circleRadiusExtra;
 
-                float theta = (2f * Mathf.PI * i) / (float)i_circleSegments;
+                float theta = (2f * Mathf.PI * i) / i_circleSegments;
                 float x = transform.position.x + Mathf.Cos(theta) * f_circleRadius;
                 float y = transform.position.y + Mathf.Sin(theta) * f_circleRadius;
                 float z = transform.position.z;
@@ -63,7 +63,7 @@ public class Circle : MonoBehaviour {
             f_circleRadius = f_circleRadiusMin + circleIndex * f_circleRadiusExtra + (f_linkScale * 5f);
             float width = ((1 - f_linkScale) * f_ringWidth);
 
-            float theta = (2f * Mathf.PI * i) / (float)i_circleSegments;
+            float theta = (2f * Mathf.PI * i) / i_circleSegments;
             float x = transform.position.x + Mathf.Cos(theta) * f_circleRadius;
             float y = transform.position.y + Mathf.Sin(theta) * f_circleRadius;
             float z = transform.position.z;
@@ -84,7 +84,7 @@ public class Circle : MonoBehaviour {
             f_circleRadius = f_circleRadiusMin + circleIndex * f_circleRadiusExtra + (f_linkScale * 5f);
             float width = ((1 - f_linkScale) * f_ringWidth);
 
-            float theta = (2f * Mathf.PI * i) / (float)i_circleSegments;
+            float theta = (2f * Mathf.PI * i) / i_circleSegments;
             float x = transform.position.x + Mathf.Cos(theta) * f_circleRadius;
             float y = transform.position.y + Mathf.Sin(theta) * f_circleRadius;
             float z = transform.position.z;

@@ -42,13 +42,13 @@ public class DataManager : MonoBehaviour {
         int numberOfPuzzles = manager.PuzzleCount();
         for (var i = 0; i < numberOfPuzzles; i++) {            
             if (i % 5 == 0) {
-                DataLockNumber cloneLock = (DataLockNumber)Instantiate(lockNumber, new Vector3(0, 0, 0), Quaternion.identity);
+                DataLockNumber cloneLock = Instantiate(lockNumber, new Vector3(0, 0, 0), Quaternion.identity);
                 cloneLock.SetIndex(i);
                 cloneLock.SetTarget(manager.LoadPuzzle(i).GetLockCount());
                 cloneLock.gameObject.transform.SetParent(puzzleButtonParent.transform, false);
                 lockList.Add(cloneLock);
             }
-            DataPuzzleButton cloneButton = (DataPuzzleButton)Instantiate(puzzleButton, new Vector3(0, 0, 0), Quaternion.identity);
+            DataPuzzleButton cloneButton = Instantiate(puzzleButton, new Vector3(0, 0, 0), Quaternion.identity);
             cloneButton.SetIndex(i);
             cloneButton.gameObject.transform.SetParent(puzzleButtonParent.transform, false);
             buttonList.Add(cloneButton);

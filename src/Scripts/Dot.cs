@@ -12,7 +12,7 @@ public class Dot : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        SpriteRenderer sR = (SpriteRenderer)GetComponent<SpriteRenderer>();
+        SpriteRenderer sR = GetComponent<SpriteRenderer>();
         if (parentNode.GetSelected()) {
             if (f_selectTime == 0) {
                 f_selectTime = Time.time;

@@ -53,7 +53,7 @@ public class LevelSelectManager : MonoBehaviour {
 		
 		for (int index=0; index<numPuzzles; index++)
 		{
-			LevelSelectButton newButton = (LevelSelectButton) Instantiate (button, new Vector3 (0,0,0), Quaternion.identity);
+			LevelSelectButton newButton = Instantiate (button, new Vector3 (0,0,0), Quaternion.identity);
 			Puzzle tempPuzzle = manager.LoadPuzzle (index);
 			newButton.SetIndex (index, manager.GetSolutionCount (tempPuzzle), tempPuzzle.GetTargetCount ());
 			newButton.gameObject.transform.SetParent(buttonHolder.transform,false);

@@ -398,7 +398,7 @@ public class PuzzleManager : MonoBehaviour {
 	/// <param name="connections">Connections.</param>
 	public void CreateNode (float XPos, float YPos, int connections)
 	{
-		Node node = Instantiate(nodePrefab, new Vector3 (XPos, YPos, 0), Quaternion.identity) as Node;
+		Node node = Instantiate(nodePrefab, new Vector3 (XPos, YPos, 0), Quaternion.identity);
 		node.SetLinksTarget (connections);
 		
 		nodeList.Add (node.gameObject);
@@ -414,7 +414,7 @@ public class PuzzleManager : MonoBehaviour {
 	/// <param name="YPos">Y position.</param>
 	public void CreatePower (float XPos, float YPos) 
 	{
-		Power power = Instantiate (powerPrefab, new Vector3 (XPos, YPos, 0), Quaternion.identity) as Power;
+		Power power = Instantiate (powerPrefab, new Vector3 (XPos, YPos, 0), Quaternion.identity);
 		
 		nodeList.Add (power.gameObject);
 		solution.Add(new List<int>());
@@ -454,7 +454,7 @@ public class PuzzleManager : MonoBehaviour {
 		Puzzle puzzle = manager.LoadPuzzle (manager.GetGameIndex ());
 		
 		//Instantiates a new line.
-		Line newLine = Instantiate (linePrefab, nodeList [0].transform.position, Quaternion.identity) as Line;
+		Line newLine = Instantiate (linePrefab, nodeList [0].transform.position, Quaternion.identity);
 		newLine.SetStartNode (nodeList [0]);
 		//Connects through the first line in the first solution to
 		//indicate the first node.
@@ -546,7 +546,7 @@ public class PuzzleManager : MonoBehaviour {
 							
 							//Creates a line for visual indication
 							//of the link being created.
-							selectedLine = Instantiate (linePrefab, selectedNode.transform.position, Quaternion.identity) as Line;
+							selectedLine = Instantiate (linePrefab, selectedNode.transform.position, Quaternion.identity);
 							
 							//Sets the active line to the current selected nodes.
 							selectedLine.SetStartNode(selectedNode.gameObject);

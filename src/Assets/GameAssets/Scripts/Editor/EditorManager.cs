@@ -87,13 +87,13 @@ public class EditorManager : MonoBehaviour {
 	}
 
 	public void CreateNode(float XPos, float YPos) {
-		EditorNode newNode = (EditorNode) Instantiate (editorNode, new Vector3 (XPos, YPos, 0), Quaternion.identity);
+		EditorNode newNode = Instantiate (editorNode, new Vector3 (XPos, YPos, 0), Quaternion.identity);
 		nodeList.Add (newNode.gameObject);
 		solution.Add (new List<int> ());
 	}
 
 	public void CreatePower(float XPos, float YPos) {
-		EditorPower newPower = (EditorPower) Instantiate (editorPower, new Vector3 (XPos, YPos, 0), Quaternion.identity);
+		EditorPower newPower = Instantiate (editorPower, new Vector3 (XPos, YPos, 0), Quaternion.identity);
 		nodeList.Add (newPower.gameObject);
 		solution.Add (new List<int> ());
 	}
@@ -217,7 +217,7 @@ public class EditorManager : MonoBehaviour {
 	}
 
 	public void CreateLine(GameObject source, GameObject target) {
-		EditorLine newLine = (EditorLine) Instantiate(editorLine, source.transform.position, Quaternion.identity);
+		EditorLine newLine = Instantiate(editorLine, source.transform.position, Quaternion.identity);
 		newLine.SetSource(source);
 		newLine.SetTarget(target);
 		lines.Add (newLine);
