@@ -127,8 +127,7 @@ public class EditorNodeControl : MonoBehaviour
 	public void MoveNewX (float targetX)
 	{
 		float newX = Mathf.Round (targetX * 2f) / 2f;
-		float oldY = 0;
-		oldY = node.transform.position.y;
+		float oldY = node.transform.position.y;
 
 		if (Mathf.Abs (newX) > 8)
 		{
@@ -197,8 +196,7 @@ public class EditorNodeControl : MonoBehaviour
 	public void MoveNewY (float targetY)
 	{
 		float newY = Mathf.Round (targetY * 2f) / 2f;
-		float oldX = 0;
-		oldX = node.transform.position.x;
+		float oldX = node.transform.position.x;
 
 		if (Mathf.Abs (newY) > 4.5)
 		{

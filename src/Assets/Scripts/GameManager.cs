@@ -174,9 +174,7 @@ public class GameManager : MonoBehaviour
 
 	public Puzzle LoadPuzzle (int index)
 	{
-		Puzzle loadedPuzzle = puzzleList.Puzzles [index];
-
-		return loadedPuzzle;
+		return puzzleList.Puzzles [index];
 	}
 
 	public void SavePuzzle (Puzzle newPuzzle, int index)
@@ -263,8 +261,7 @@ public class GameManager : MonoBehaviour
 
 	public int GetSolutionCount (Puzzle thisPuzzle)
 	{
-		string puzzleID = thisPuzzle.GetID ();
-		return localSolutionList.CountSolutions (puzzleID);
+		return localSolutionList.CountSolutions (thisPuzzle.GetID ());
 	}
 
 	public int GetTotalSolutionCount ()
@@ -312,8 +309,7 @@ public class GameManager : MonoBehaviour
 
 	public void AddSolution (Puzzle thisPuzzle, Solution winSolution)
 	{
-		string thisPuzzleID = thisPuzzle.GetID ();
-		localSolutionList.AddSolution (thisPuzzleID, winSolution);
+		localSolutionList.AddSolution (thisPuzzle.GetID (), winSolution);
 
 		// Saves the current user solutions
 		SaveLocalSolutions ();
@@ -321,9 +317,7 @@ public class GameManager : MonoBehaviour
 
 	public int CheckSolution (Puzzle thisPuzzle, Solution winSolution)
 	{
-		string thisPuzzleID = thisPuzzle.GetID ();
-		int index = localSolutionList.CheckSolution (thisPuzzleID, winSolution);
-		return index;
+		return localSolutionList.CheckSolution (thisPuzzle.GetID (), winSolution);
 	}
 
 	public void LockPuzzle (int index, int target)

@@ -85,8 +85,7 @@ public class LevelSelectManager : MonoBehaviour {
 		}
 		
 		int numRows = 1 + (numPuzzles - 1) / 5;
-		RectTransform tempRT = buttonHolder.GetComponent<RectTransform> ();
-		tempRT.sizeDelta = new Vector2 (0, numRows * 120);
+		buttonHolder.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, numRows * 120);
 		scrollbar.numberOfSteps = numRows - 2;
 	}
 	

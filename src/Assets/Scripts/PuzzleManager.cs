@@ -1128,8 +1128,7 @@ public class PuzzleManager : MonoBehaviour {
 	/// </summary>
 	private void ClickSound()
 	{
-		SFXManager manager = GameObject.Find("SFXManager").GetComponent<SFXManager>();
-		manager.PlayClick();
+		GameObject.Find("SFXManager").GetComponent<SFXManager>().PlayClick();
 	}
 	#endregion
 
