@@ -94,18 +94,18 @@ public class DataManager : MonoBehaviour {
         newParent.transform.localPosition = new Vector3(0, 0, 0);
         newParent.transform.localScale = new Vector3(1, 1, 1);
         for (; j < currentPuzzle.nodeList.Count; j++) {
-            PreviewNode i = Instantiate(previewNode);
-            i.transform.SetParent(newParent.transform);
-            i.transform.localScale = new Vector3(1, 1, 1);
-            i.name = "Preview Node " + j;
+            PreviewNode newNode = Instantiate(previewNode);
+            newNode.transform.SetParent(newParent.transform);
+            newNode.transform.localScale = new Vector3(1, 1, 1);
+            newNode.name = "Preview Node " + j;
             NodeData data = currentPuzzle.nodeList[j];
-            i.transform.localPosition = ((new Vector3(data.xPos, data.yPos, 0)) * 50);
+            newNode.transform.localPosition = ((new Vector3(data.xPos, data.yPos, 0)) * 50);
             if (j == 0) {
-                i.image.gameObject.SetActive(true);
+                newNode.image.gameObject.SetActive(true);
             }
             else if (j > 0) {
-                i.number.gameObject.SetActive(true);
-                i.number.text = data.GetConnections().ToString();
+                newNode.number.gameObject.SetActive(true);
+                newNode.number.text = data.GetConnections().ToString();
             }
         }
     }

@@ -573,8 +573,8 @@ public class PuzzleManager : MonoBehaviour {
 					//line's connections and remove that line
 					//from the list of active lines by calling
 					//"BreakConnection".
-					Line hitLine_line = hitLine.transform.parent.gameObject.GetComponent<Line>();
-					BreakConnection(hitLine_line.GetStartNode().GetComponent<Node>(), hitLine_line.GetEndNode().GetComponent<Node>(), hitLine_line, hitLine.point);
+					Line clickedLine = hitLine.transform.parent.gameObject.GetComponent<Line>();
+					BreakConnection(clickedLine.GetStartNode().GetComponent<Node>(), clickedLine.GetEndNode().GetComponent<Node>(), clickedLine, hitLine.point);
 				}
 			}
 			
@@ -620,33 +620,33 @@ public class PuzzleManager : MonoBehaviour {
 				//for the active line.
 				if (hitObject) 
 				{
-					GameObject hitObject_gameObject = hitObject.transform.gameObject;
+					GameObject hitNode = hitObject.transform.gameObject;
 					
 					//Connect this line to the node the player
 					//is hovering the mouse/finger over.
-					selectedLine.SetEndNode(hitObject_gameObject);
+					selectedLine.SetEndNode(hitNode);
 					
 					//Check to see if it is a valid connection. Invalid connections
 					//include connecting with the power node, connecting with a node
 					//that is already at it's maximum connections (except in the case
 					//of connecting to power) and connecting two nodes that are already
 					//connected (cannot connect to the same node twice).
-					if (hitObject_gameObject.GetComponent<Power>()) 
+					if (hitNode.GetComponent<Power>()) 
 					{
 						selectedLine.SetState("Blocked");
 						//Updates the line breaking control.
 						b_lineBlocked = true;
-					} else if(hitObject_gameObject.GetComponent<Node>())
+					} else if(hitNode.GetComponent<Node>())
 					{
 						//Grab a reference to the targeted node.
-						targetedNode = hitObject_gameObject.GetComponent<Node>();
+						targetedNode = hitNode.GetComponent<Node>();
 
 						//Grab a node ID for the source and target nodes.
 						int source = NodeID(selectedNode);
 						int target = NodeID(targetedNode);
 
 						//Checks to see if the targeted node is already max linked.
-						if (hitObject_gameObject.GetComponent<Node> ().GetLinksLeft () <= 0) 
+						if (hitNode.GetComponent<Node> ().GetLinksLeft () <= 0) 
 						{
 							selectedLine.SetState ("Blocked");
 							//Updates the line breaking control.
@@ -871,12 +871,12 @@ public class PuzzleManager : MonoBehaviour {
 		//all nodes are connected to
 		//all other nodes through lines.
 		List <int> visitedList = new List<int> ();
-		List <int> nodesList = new List<int> ();
-		nodesList.Add (0);
+		List <int> activeList = new List<int> ();
+		activeList.Add (0);
 		
-		while (nodesList.Count > 0) 
+		while (activeList.Count > 0) 
 		{
-			int nextNode = nodesList [0];
+			int nextNode = activeList [0];
 			
 			//Go through all the connections for a given
 			//node on the solution map.
@@ -884,16 +884,16 @@ public class PuzzleManager : MonoBehaviour {
 			{
 				//Checks to see if this node has already been
 				//checked or is in the process of being checked.
-				if (!nodesList.Contains (node) && !visitedList.Contains (node)) 
+				if (!activeList.Contains (node) && !visitedList.Contains (node)) 
 				{
-					nodesList.Add (node);
+					activeList.Add (node);
 				}
 			}
 			
 			//Add the first node to the visited list
 			//and clear it from the active nodes list.
-			visitedList.Add (nodesList [0]);
-			nodesList.RemoveAt (0);
+			visitedList.Add (activeList [0]);
+			activeList.RemoveAt (0);
 		}
 		
 		if (visitedList.Count == nodeList.Count)
