@@ -1,5 +1,5 @@
-// The host: builds the scenes, loads Splash, runs the frames and takes the typed commands of
-// ../shared/design.md from standard input until Quit or the end of input.
+// The host: builds the scenes, loads Splash, runs the frames and takes the typed commands that the
+// README lists from standard input until Quit or the end of input.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
