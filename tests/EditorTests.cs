@@ -12,7 +12,7 @@ public class EditorTests : Run
 		Assert.Contains ("TargetNumber: field \"2\"", Show ());
 		Do ("type TargetNumber 0");
 		Assert.Contains ("TargetNumber: field \"1\"", Show ());
-		Do ("click TargetUp", "mouse 0 -4 0", "mouse 0 -8 0", "mouse 2 -4 0", "click Save");
+		Do ("click TargetUp", "type TargetNumber x", "mouse 0 -4 0", "mouse 0 -8 0", "mouse 2 -4 0", "click Save");
 		Assert.Equal (8, Manager.PuzzleCount ());
 		Assert.Equal (2, Manager.LoadPuzzle (7).GetTargetCount ());
 		Assert.Equal (2, Manager.LoadPuzzle (7).nodeList.Count);
@@ -63,7 +63,7 @@ public class EditorRuleTests : Run
 	{
 		NewPuzzle ();
 		Do ("mouse 0 -4 0", "mouse 0 0 0", "mouse 0 4 0", "mouse 0 -8 0", "mouse 2 -4 0", "mouse 0 -4 0", "mouse 2 0 0", "mouse 0 0 0", "mouse 2 4 0");
-		Do ("mouse 1 -4 0", "frames 1");
+		Printed ("mouse 1 -4 0", "frames 1");
 		Assert.Equal (new [] { 0, 1, 1 }, Enumerable.Range (0, 3).Select (Editor.CountConnections));
 		Assert.Equal ("EditorLine 1-->2", All<EditorLine> ().Single ().name);
 		Printed ("mouse 0 -8 0", "mouse 2 0 0", "click Save");
@@ -98,7 +98,9 @@ public class EditorRuleTests : Run
 	public void NodeControlMovesAndMirrorsTheSelectedNode ()
 	{
 		NewPuzzle ();
-		Do ("mouse 0 2 1", "mouse 0 2 1", "type XPosition 3", "click Right", "click Up");
+		Do ("mouse 0 2 1", "mouse 0 2 1");
+		Assert.Contains ("XPosition: field \"0\"", Printed ("type XPosition -", "show"));
+		Do ("type XPosition 3", "click Right", "click Up");
 		Assert.Equal (new [] { new UnityEngine.Vector3 (3.5f, 1.5f, 0) }, Nodes);
 		Do ("type YPosition 9");
 		Assert.Single (All<EditorFailNode> ());

@@ -265,7 +265,7 @@ public class EditorManager : MonoBehaviour {
 				savePuzzle.AddNodeData (nodeData);
 		}
 		savePuzzle.SetSolutionData (solution);
-		savePuzzle.SetTargetCount (int.Parse (targetNumber.text));
+		savePuzzle.SetTargetCount (currentPuzzle.GetTargetCount ());
 		manager.SavePuzzle (savePuzzle, saveIndex);
 	}
 
@@ -347,7 +347,10 @@ public class EditorManager : MonoBehaviour {
 	}
 
 	public void SetSolutionNumber() {
-		int newNumber = int.Parse (targetNumber.text);
+		int newNumber;
+		if (!int.TryParse (targetNumber.text, out newNumber)) {
+			newNumber = currentPuzzle.GetTargetCount ();
+		}
 		if (newNumber < 1) {
 			newNumber = 1;
 		}

@@ -23,6 +23,9 @@ public class EditorNode : MonoBehaviour {
 
 	void Update() {
 		i_nodeID = editorManager.NodeListFind (gameObject);
+		if (i_nodeID < 0) {
+			return;
+		}
 		name = "EditorNode " + i_nodeID;
 		largeDot.GetComponent<SpriteRenderer> ().color = highlightColor;
 		selection.GetComponent<SpriteRenderer> ().color = selectedColor;

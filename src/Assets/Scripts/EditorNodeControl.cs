@@ -89,7 +89,7 @@ public class EditorNodeControl : MonoBehaviour
 			float xValue = 0;
 			if (xPosition.text != string.Empty)
 			{
-				xValue = float.Parse (xPosition.text);
+				float.TryParse (xPosition.text, out xValue);
 			}
 			MoveNewX (xValue);
 		}
@@ -104,7 +104,7 @@ public class EditorNodeControl : MonoBehaviour
 			float yValue = 0;
 			if (yPosition.text != string.Empty)
 			{
-				yValue = float.Parse (yPosition.text);
+				float.TryParse (yPosition.text, out yValue);
 			}
 			MoveNewY (yValue);
 		}
