@@ -77,8 +77,9 @@ public class TitleTests : Run
 		int from = Output.Length;
 		Start ();
 		Assert.DoesNotContain ("AudioManager plays", Output.Substring (from));
-		string on = Printed ("click Sound", "click Credits");
+		string on = Printed ("click Sound");
 		Assert.Contains ("Audio: SFXManager plays click", on);
 		Assert.Contains ("Audio: AudioManager plays music", on);
+		Assert.Contains ("Audio: SFXManager plays click", Printed ("click Credits"));
 	}
 }

@@ -44,7 +44,7 @@ public class SFXManager : MonoBehaviour {
 	public void PlayClick ()
 	{
 		GetComponent<AudioSource> ().clip = clickSFX;
-		if (b_playSound) 
+		if (audioManager.GetSound ()) 
 		{
 			GetComponent<AudioSource>().Play();
 		}
