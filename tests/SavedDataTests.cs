@@ -47,6 +47,8 @@ public class SavedDataTests : Run
 
 		Assert.Equal (1, local.CheckSolution ("second", Links (new [] { 2 }, new [] { 2 }, new [] { 0, 1 })));
 		Assert.Equal (-1, local.CheckSolution ("second", Links (new [] { 1 }, new [] { 2, 0 }, new [] { 1 })));
+		local.AddSolution ("first", Links (new [] { 1 }, new [] { 2, 0 }, new [] { 1 }));
+		Assert.Equal (-1, local.CheckSolution ("first", Links (new [] { 1 }, new [] { 0, 2 }, new [] { 1 })));
 		Assert.Equal (-2, local.CheckSolution ("none", Links (new [] { 1 }, new [] { 0 })));
 		Assert.Equal (1, local.CountSolutions ("second"));
 	}

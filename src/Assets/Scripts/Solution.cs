@@ -114,7 +114,7 @@ public class Solution : System.IEquatable<Solution>
 		{
 			//Copies solution outloud for reading into lists.
 			List<int> tempList1 = other.GetSolution () [i];
-			List<int> tempList2 = solutionList [i];
+			List<int> tempList2 = GetSolution () [i];
 
 			//Compares if the lists are the same.
 			if(!tempList1.SequenceEqual(tempList2))
