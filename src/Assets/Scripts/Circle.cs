@@ -77,7 +77,7 @@ public class Circle : MonoBehaviour {
 
     private void Appearing() {
         circle.SetVertexCount(i_circleSegments + 1);
-        float linkScaleFactor = Time.deltaTime / f_linkBreakTime;
+        float linkScaleFactor = Time.deltaTime / f_linkFormTime;
         f_linkScale -= linkScaleFactor;
         for (int i = 0; i <= i_circleSegments; i++) {
 

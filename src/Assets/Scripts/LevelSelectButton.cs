@@ -79,6 +79,7 @@ public class LevelSelectButton : MonoBehaviour
 		completeColor = new Color (0.8f, 0.2f, 0.2f, 1f);
 		backgroundColor = new Color (0.8f, 0.8f, 0.8f, 1f);
 		neutralColor = new Color (0.5f, 0.5f, 0.5f, 1f);
+		lockedColor = neutralColor * new Color (1, 1, 1, 0.3f);
 
 		if (GameObject.Find ("Palette") != null) {
 			Palette palette = GameObject.Find ("Palette").GetComponent<Palette>();

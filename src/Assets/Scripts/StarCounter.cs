@@ -153,6 +153,7 @@ public class StarCounter : MonoBehaviour {
 		//Default colors.
 		completeColor = new Color (0.8f, 0.2f, 0.2f, 1);
 		incompleteColor = new Color (0.8f, 0.8f, 0.8f, 1);
+		gameOverColor = new Color (0.8f, 0.8f, 0.8f, 1);
 		
 		//Grabs palette colors.
 		if (GameObject.Find ("Palette") != null) 
